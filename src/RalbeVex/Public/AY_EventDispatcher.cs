@@ -322,6 +322,16 @@ namespace RalbeVex.Public {
     }
 
     /// <summary>
+    /// A listener that receives the dispatched event.
+    /// </summary>
+    public delegate void AY_EventHandler(AY_Event evt);
+
+    /// <summary>
+    /// A listener called with no arguments.
+    /// </summary>
+    public delegate void AY_EmptyHandler();
+
+    /// <summary>
     /// Ay event.
     /// </summary>
     public class AY_Event {
