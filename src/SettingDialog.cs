@@ -76,6 +76,7 @@ public class SettingDialog : AY_DialogView
         BtnActions.Add("btn_Invite", BtnInvite);
         BtnActions.Add("btn_ToAppConfig", BtnToAppConfig);
         BtnActions.Add("btn_Support", BtnSupport);
+        BtnActions.Add("btn_SendEmailConfig", BtnSendEmailConfig);
         BtnActions.Add("btn_Redeem", BtnRedeem);
         BtnActions.Add("btn_Logout", BtnLogout);
         BtnActions.Add("btn_CheatDialog", BtnCheatDialog);

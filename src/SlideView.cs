@@ -176,9 +176,7 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	public void DoPageChange(int change)
 	{
 		int index = currIndex + change;
-		// The upper bound is itemCount, not itemCount-1; ScrollToIndex then ignores the
-		// out-of-range index, but currIndex keeps it.
-		index = Mathf.Clamp(index, 0, itemCount);
+		index = Mathf.Clamp(index, 0, itemCount - 1);
 		if(index != currIndex) {
 			currIndex = index;
 		}
