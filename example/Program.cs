@@ -21,7 +21,7 @@ public static class Program
 				if (said != null) Console.WriteLine(said);
 			}
 			catch (Exception e) {
-				Console.WriteLine("Exception: " + e);
+				Console.WriteLine(e.GetType().Name + ": " + e.Message);
 			}
 		}
 	}

@@ -80,7 +80,7 @@ namespace UnityEngine
 		/// <summary>
 		/// From min up to but not including max.
 		/// </summary>
-		public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
+		public static int Range(int min, int max) { return s_Random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_Random.NextDouble() * (max - min); }
 	}
 

@@ -18,7 +18,7 @@ namespace AYUI.UIFrame {
 				s_Texts = AY_Data.Parse(table != null ? table.text : string.Empty);
 			}
 			string text;
-			if (key != null && s_Texts.TryGetValue(key, out text)) {
+			if (s_Texts.TryGetValue(key, out text)) {
 				return text;
 			}
 			return def ?? key;
