@@ -60,7 +60,7 @@ public class Host
 				break;
 			case "wait":
 				float seconds;
-				if (!float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait takes seconds, as in: wait 0.5";
+				if (!TryNumber(name, out seconds)) return "wait takes seconds, as in: wait 0.5";
 				Wait(seconds);
 				return null;
 			case "show":
@@ -116,8 +116,7 @@ public class Host
 		var data = new PointerEventData { position = go.transform.position };
 		var xy = at.Split(' ');
 		float x, y;
-		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-			&& float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) {
+		if (xy.Length == 2 && TryNumber(xy[0], out x) && TryNumber(xy[1], out y)) {
 			data.position = new Vector2(x, y);
 		}
 		for (var t = go.transform; t != null; t = t.parent) {
@@ -142,7 +141,7 @@ public class Host
 		if (command == "scroll") {
 			float pos;
 			var scroll = go.GetComponent<ScrollRect>();
-			if (scroll == null || !float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out pos)) return "scroll takes a ScrollRect and a position, as in: scroll SlideView 0.5";
+			if (scroll == null || !TryNumber(value, out pos)) return "scroll takes a ScrollRect and a position, as in: scroll SlideView 0.5";
 			scroll.horizontalNormalizedPosition = pos;
 			return null;
 		}
@@ -201,6 +200,11 @@ public class Host
 		for (int i = 0; i < t.childCount; i++) {
 			if (t.GetChild(i).gameObject.activeSelf) Print(text, t.GetChild(i), depth + 1);
 		}
+	}
+
+	private static bool TryNumber(string text, out float f)
+	{
+		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
 	}
 
 	private static string Number(float f)

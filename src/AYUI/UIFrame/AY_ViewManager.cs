@@ -102,9 +102,9 @@ namespace AYUI.UIFrame {
 				CloseView(m_Dialogs[m_Dialogs.Count - 1], null);
 			}
 			if (m_Screen != null) {
-				CloseView(m_Screen, effectParam == null ? null : effectParam["exit"] as string);
+				CloseView(m_Screen, Clip(effectParam, "exit"));
 			}
-			m_Screen = OpenView(prefab, args, effectParam == null ? null : effectParam["enter"] as string);
+			m_Screen = OpenView(prefab, args, Clip(effectParam, "enter"));
 		}
 
 		public void CloseDialog(string name, AY_EffectType effect) {
@@ -117,7 +117,7 @@ namespace AYUI.UIFrame {
 		public void CloseDialog(string name, Hashtable effectParam) {
 			for (int i = m_Dialogs.Count - 1; i >= 0; i--) {
 				if (m_Dialogs[i].viewName == name) {
-					CloseView(m_Dialogs[i], effectParam == null ? null : effectParam["name"] as string);
+					CloseView(m_Dialogs[i], Clip(effectParam, "name"));
 					return;
 				}
 			}
@@ -190,6 +190,13 @@ namespace AYUI.UIFrame {
 				view.OnUnload();
 				Destroy(view.gameObject);
 			}));
+		}
+
+		/// <summary>
+		/// The clip an effect names under key; null for no effect.
+		/// </summary>
+		private static string Clip(Hashtable effectParam, string key) {
+			return effectParam == null ? null : effectParam[key] as string;
 		}
 
 		private static IEnumerator AfterEffect(string clip, System.Action action) {
