@@ -30,6 +30,10 @@ public class RateDialog : AY_DialogView
 
         for (int i = 0; i < triggers.Length; i++)
         {
+            // A reused view is loaded again: drop the listeners of the earlier load first.
+            triggers[i].onEnter.RemoveListener(OnStarEnter);
+            triggers[i].onDown.RemoveListener(OnStarDown);
+            triggers[i].onUp.RemoveListener(OnStarUp);
             triggers[i].onEnter.AddListener(OnStarEnter);
             triggers[i].onDown.AddListener(OnStarDown);
             triggers[i].onUp.AddListener(OnStarUp);

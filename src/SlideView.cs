@@ -189,8 +189,9 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	{
 		if(idx < 0 || idx > itemCount-1) return;
 		moving 				= true;
-		// With 5 items, index 3 gives 3/4 = 0.75. The float divisor avoids integer division.
-		targetNormailedPos 	= idx / (items.Count-1f);
+		// With 5 items, index 3 gives 3/4 = 0.75. The float divisor avoids integer division; a
+		// single item stays at 0.
+		targetNormailedPos 	= items.Count > 1 ? idx / (items.Count-1f) : 0f;
 	}
 
 	/// <summary>

@@ -132,11 +132,14 @@ public class TutorialView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Needs both arrow groups, which Start only builds when both arrow buttons are assigned.
+	/// The arrow images follow only when Start built both arrow groups, that is when both arrow
+	/// buttons are assigned.
 	/// </summary>
 	private void UpdateArrowBtnEnabled (int idx)
 	{
-		if (idx <= 0) {
+		if (leftArrowGroup == null || rightArrowGroup == null) {
+			// No arrow bar: only the close button below follows the page.
+		} else if (idx <= 0) {
 			leftArrowGroup.img.raycastTarget = false;
 			leftArrowGroup.img.color = arrowDisableColor;
 
@@ -162,11 +165,11 @@ public class TutorialView : MonoBehaviour {
 		if (isTutorial) {
 			if (idx <= 0) {
 				m_CloseBtn.SetActive (false);
-	            rightArrowBtn.GetComponent<ButtonAutoEffect>().SetAutoScaleAnim(true);
+	            if (rightArrowBtn != null) rightArrowBtn.GetComponent<ButtonAutoEffect>().SetAutoScaleAnim(true);
 			}
 			else {
 				m_CloseBtn.SetActive (true);
-	            rightArrowBtn.GetComponent<ButtonAutoEffect>().CancelAutoAnim();
+	            if (rightArrowBtn != null) rightArrowBtn.GetComponent<ButtonAutoEffect>().CancelAutoAnim();
 			}
 		}
 	}

@@ -217,12 +217,19 @@ public class JobTests : SceneTest
 		Assert.Null(m_EventData);
 		Assert.Equal(2, m_EmptyCalls);
 
+		AY_EmptyHandler once = null;
+		once = () => bus.RemoveListener("job12 once", once);
+		bus.AddListener("job12 once", once);
+		bus.AddListener("job12 once", OnEmpty);
+		bus.Dispatch("job12 once");
+		Assert.Equal(3, m_EmptyCalls);
+
 		bus.RemoveListener("job12", OnEvent);
 		Assert.False(bus.HasListener("job12", OnEvent));
 		bus.RemoveListenerOfObject(this);
 		Assert.False(bus.HasListener("job12", OnEmpty));
 		bus.Dispatch("job12", 1);
-		Assert.Equal(2, m_EmptyCalls);
+		Assert.Equal(3, m_EmptyCalls);
 		Assert.Null(m_EventData);
 	}
 

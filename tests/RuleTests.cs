@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -128,6 +129,25 @@ public class RuleTests : SceneTest
 		Assert.Equal(3, slide.currIndex);
 		Assert.Equal("READY", Get<Text>("Title").text);
 		Assert.False(Get<Button>("ArrowItem_1").interactable);
+	}
+
+	[Fact]
+	public void Tutorial_without_a_right_arrow_still_follows_the_page()
+	{
+		var tutorial = Prefab("TutorialDialog").GetComponent<TutorialView>();
+		typeof(TutorialView).GetField("rightArrowBtn", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(tutorial, null);
+		Run("open TutorialDialog", "down SlideView 500 640", "up SlideView 500 640");
+		Assert.Equal("HINTS", Get<Text>("Title").text);
+		Assert.Equal("DotOn", Get<Image>("BarItem_1").sprite.name);
+		Assert.True(Find("btn_CloseDialog").activeSelf);
+	}
+
+	[Fact]
+	public void A_one_page_slide_snaps_back_to_its_page()
+	{
+		Prefab("HowToPlayDialog").Find("SlideView").GetComponent<SlideView>().items.RemoveRange(1, 3);
+		Run("open HowToPlayDialog", "down SlideView 500 640", "up SlideView 500 640", "wait 0.2");
+		Assert.Equal(0f, Get<ScrollRect>("SlideView").horizontalNormalizedPosition);
 	}
 
 	[Fact]

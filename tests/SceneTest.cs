@@ -63,5 +63,7 @@ public abstract class SceneTest : IDisposable
 
 	protected static string TopDialog { get { return AY_ViewManager.main.GetCurrDialogName(); } }
 
+	protected Transform Prefab(string name) { return host.canvas.transform.Find("Prefabs").Find(name); }
+
 	protected GameObject Hud { get { return host.canvas.transform.Find("LoadingHud").gameObject; } }
 }

@@ -68,10 +68,9 @@ namespace RalbeVex.Public {
             	return;
             }
             AY_Event evt = conformDataToEvent(eventType, data);
-            // This iterates the live list. A handler that adds a listener for the same type during
-            // dispatch is reached in this same pass. Removing an earlier entry shifts indices and
-            // can skip the next handler.
-            List<AY_EventListener> listeners = listenerDict[eventType];
+            // This iterates a copy of the list, so a handler that adds or removes a listener for the
+            // same type during dispatch changes the next dispatch, not this pass.
+            List<AY_EventListener> listeners = new List<AY_EventListener>(listenerDict[eventType]);
             for (int i = 0; i < listeners.Count; i++) {
             	AY_EventListener listen = listeners[i];
             	if (listen == null) {
