@@ -47,7 +47,7 @@ public class RemoveAdsDialog : AY_DialogView
             // The dialog closes only if it is still the top dialog.
             if (viewManager.GetCurrDialogName().Equals(name))
             {
-                viewManager.CloseDialog(name, AY_Tween.Hash(new object[] { "name", DIALOG_CLOSE }));
+                viewManager.CloseDialog(name, AY_Tween.Hash("name", DIALOG_CLOSE));
             }
         }
         else if (feedback == 1) // failed

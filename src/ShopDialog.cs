@@ -220,7 +220,7 @@ public class ShopDialog : AY_DialogView
         {
             if (viewManager.GetCurrDialogName().Equals(name))
             {
-                viewManager.CloseDialog(name, AY_Tween.Hash(new object[] { "name", DIALOG_CLOSE }));
+                viewManager.CloseDialog(name, AY_Tween.Hash("name", DIALOG_CLOSE));
             }
         }
         else if (feedback == 1) // failed

@@ -177,7 +177,7 @@ public class TutorialView : MonoBehaviour {
 	[ContextMenu("Create Tab Bar")]
 	void CreateTabBar()
 	{
-		var panel = m_TabBarParam.container as RectTransform;
+		var panel = m_TabBarParam.container;
 		while (panel.childCount > 0) {
 			DestroyImmediate (panel.GetChild(0).gameObject);	
 		}
@@ -209,7 +209,7 @@ public class TutorialView : MonoBehaviour {
 	[ContextMenu("Create Arrow Bar")]
 	void CreateArrowBar()
 	{
-		var panel = m_ArrowBarParam.container as RectTransform;
+		var panel = m_ArrowBarParam.container;
 		while (panel.childCount > 0) {
 			DestroyImmediate (panel.GetChild(0).gameObject);	
 		}

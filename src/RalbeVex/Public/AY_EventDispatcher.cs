@@ -132,10 +132,7 @@ namespace RalbeVex.Public {
         	try {
         		handler.Invoke(data as AY_Event);
         	} catch (System.InvalidCastException) {
-        		object target = handler.Target;
-        		string methodName = handler.Method.Name;
-        		string msg = "call method exception: " + methodName;
-                throw new Exception(msg);
+                throw new Exception("call method exception: " + handler.Method.Name);
             }
         }
 
