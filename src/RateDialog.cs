@@ -73,14 +73,14 @@ public class RateDialog : AY_DialogView
         SetStarLevel(starIndex);
     }
 
-    private void OnStarDown(string arg0)
+    private void OnStarDown(string name)
     {
         m_isClicked = true;
-        int starIndex = int.Parse(arg0.Substring(arg0.Length - 1, 1));
+        int starIndex = int.Parse(name.Substring(name.Length - 1, 1));
         SetStarLevel(starIndex);
     }
 
-    private void OnStarUp(string arg0)
+    private void OnStarUp(string name)
     {
         m_isClicked = false;
     }
@@ -89,8 +89,8 @@ public class RateDialog : AY_DialogView
     {
         viewManager.CloseCurrDialog(AY_EffectType.None);
 
-        int teststar = AY_Data.GetInt("apprecorder", "RateBPopTime", 0);
-        AY_GTA.TrackeventRateStar(selectedLevel, teststar, "Btn_OK");
+        int popTime = AY_Data.GetInt("apprecorder", "RateBPopTime", 0);
+        AY_GTA.TrackeventRateStar(selectedLevel, popTime, "Btn_OK");
         // Any rating below five goes to email feedback; only five stars goes on to the store
         // prompt.
         if (selectedLevel < 5)
@@ -106,15 +106,15 @@ public class RateDialog : AY_DialogView
 
     protected override void OnAndroidBackClick()
     {
-        int teststar = AY_Data.GetInt("apprecorder", "RateBPopTime", 0);
-        AY_GTA.TrackeventRateStar(selectedLevel, teststar, "btn_back");
+        int popTime = AY_Data.GetInt("apprecorder", "RateBPopTime", 0);
+        AY_GTA.TrackeventRateStar(selectedLevel, popTime, "btn_back");
         base.OnAndroidBackClick();
     }
 
     protected override void OnBtnCloseDialogClick()
     {
-        int teststar = AY_Data.GetInt("apprecorder", "RateBPopTime", 0);
-        AY_GTA.TrackeventRateStar(selectedLevel, teststar, "btn_x");
+        int popTime = AY_Data.GetInt("apprecorder", "RateBPopTime", 0);
+        AY_GTA.TrackeventRateStar(selectedLevel, popTime, "btn_x");
         base.OnBtnCloseDialogClick();
     }
 }

@@ -154,10 +154,10 @@ public class SettingDialog : AY_DialogView
     {
         AY_GTA.TrackeventSet("btn_HowToPlay");
         // The how-to-play dialog opens 0.1 s after the tap.
-        StartCoroutine(BtnHTPSettingScale());
+        StartCoroutine(DelayShowHowToPlayDialog());
     }
 
-    IEnumerator BtnHTPSettingScale()
+    IEnumerator DelayShowHowToPlayDialog()
     {
         yield return new WaitForSeconds(0.1f);
         AY_GTA.TrackeventTutorialView("howtoplay", "btn_HTPSetting");

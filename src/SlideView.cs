@@ -35,7 +35,7 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	/// <summary>
 	/// Normalized scroll position the snap animation eases toward, in 0..1.
 	/// </summary>
-	private float targetNormailedPos;
+	private float targetNormalizedPos;
 	private bool pointerPressed = false;
 	private int pressedIndex;
 	private bool moving = false;
@@ -67,7 +67,7 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	void Start() {
 		scrollRect = GetComponent<ScrollRect>();
 		scrollRect.horizontalNormalizedPosition = 0f;
-		targetNormailedPos = 0f;
+		targetNormalizedPos = 0f;
 		m_OnValueChange.Invoke(0);
 
 		scrollRect.onValueChanged.AddListener(OnScrollRectValueChanged);
@@ -77,7 +77,7 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	/// While dragging, keeps currIndex in step with the page nearest the viewport, so captions
 	/// update mid-drag.
 	/// </summary>
-	void OnScrollRectValueChanged(Vector2 arg0)
+	void OnScrollRectValueChanged(Vector2 normalizedPos)
 	{
 		if(pointerPressed)
 		{
@@ -93,13 +93,13 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 	void Update() {
 		if(pointerPressed) return;
 		if(moving) {
-			if(Mathf.Abs(targetNormailedPos - scrollRect.horizontalNormalizedPosition) > 0.001f) {
+			if(Mathf.Abs(targetNormalizedPos - scrollRect.horizontalNormalizedPosition) > 0.001f) {
 				// Moves a quarter of the remaining distance per frame, so speed depends on frame
 				// rate; it stops within 0.001.
-				scrollRect.horizontalNormalizedPosition = Mathf.Lerp(scrollRect.horizontalNormalizedPosition, targetNormailedPos, 0.25f);
+				scrollRect.horizontalNormalizedPosition = Mathf.Lerp(scrollRect.horizontalNormalizedPosition, targetNormalizedPos, 0.25f);
 			}
 			else {
-				scrollRect.horizontalNormalizedPosition = targetNormailedPos;
+				scrollRect.horizontalNormalizedPosition = targetNormalizedPos;
 				moving = false;
 				if(currIndexChanged) {
 					currIndexChanged = false;
@@ -191,7 +191,7 @@ public class SlideView : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 		moving 				= true;
 		// With 5 items, index 3 gives 3/4 = 0.75. The float divisor avoids integer division; a
 		// single item stays at 0.
-		targetNormailedPos 	= items.Count > 1 ? idx / (items.Count-1f) : 0f;
+		targetNormalizedPos 	= items.Count > 1 ? idx / (items.Count-1f) : 0f;
 	}
 
 	/// <summary>
