@@ -207,28 +207,28 @@ public class JobTests : SceneTest
 	public void Event_bus_adds_dispatches_and_removes()
 	{
 		var bus = AY_EventDispatcher.Instance;
-		bus.AddListener("job12", OnEvent);
-		bus.AddListener("job12", OnEmpty);
-		Assert.True(bus.HasListener("job12", OnEvent));
+		bus.AddListener("hint_used", OnEvent);
+		bus.AddListener("hint_used", OnEmpty);
+		Assert.True(bus.HasListener("hint_used", OnEvent));
 
-		bus.Dispatch("job12", 42);
+		bus.Dispatch("hint_used", 42);
 		Assert.Equal(42, m_EventData);
-		bus.Dispatch("job12");
+		bus.Dispatch("hint_used");
 		Assert.Null(m_EventData);
 		Assert.Equal(2, m_EmptyCalls);
 
 		AY_EmptyHandler once = null;
-		once = () => bus.RemoveListener("job12 once", once);
-		bus.AddListener("job12 once", once);
-		bus.AddListener("job12 once", OnEmpty);
-		bus.Dispatch("job12 once");
+		once = () => bus.RemoveListener("first_hint", once);
+		bus.AddListener("first_hint", once);
+		bus.AddListener("first_hint", OnEmpty);
+		bus.Dispatch("first_hint");
 		Assert.Equal(3, m_EmptyCalls);
 
-		bus.RemoveListener("job12", OnEvent);
-		Assert.False(bus.HasListener("job12", OnEvent));
+		bus.RemoveListener("hint_used", OnEvent);
+		Assert.False(bus.HasListener("hint_used", OnEvent));
 		bus.RemoveListenerOfObject(this);
-		Assert.False(bus.HasListener("job12", OnEmpty));
-		bus.Dispatch("job12", 1);
+		Assert.False(bus.HasListener("hint_used", OnEmpty));
+		bus.Dispatch("hint_used", 1);
 		Assert.Equal(3, m_EmptyCalls);
 		Assert.Null(m_EventData);
 	}
